@@ -1722,6 +1722,41 @@ namespace ObvoLix
         }
 
         /// <summary>
+        /// Unadvises every listed sink and releases the connection point, as the last remove does,
+        /// so a later add starts again through Init. With no connection point held it does nothing.
+        /// </summary>
+        ~_IwodVPNComEvents_EventProvider()
+        {
+            Monitor.Enter(this);
+            try
+            {
+                if (this.m_ConnectionPoint != null)
+                {
+                    // At process exit the runtime may already have released its COM wrappers, and
+                    // a call on a released wrapper cannot be caught, so the component is left alone
+                    // then.
+                    if (!Environment.HasShutdownStarted)
+                    {
+                        int count = this.m_aEventSinkHelpers.Count;
+                        for (int i = 0; i < count; i++)
+                        {
+                            _IwodVPNComEvents_SinkHelper helper = (_IwodVPNComEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                        }
+                        Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                    }
+                    this.m_aEventSinkHelpers.Clear();
+                    this.m_ConnectionPoint = null;
+                    this.m_aEventSinkHelpers = null;
+                }
+            }
+            finally
+            {
+                Monitor.Exit(this);
+            }
+        }
+
+        /// <summary>
         /// Runs finalization now instead of leaving it to the garbage collector.
         /// </summary>
         public void Dispose()
