@@ -1,5 +1,4 @@
 using System;
-using ObvoLix;
 using ObvoLix.Stubs;
 
 namespace ObvoLix.Example

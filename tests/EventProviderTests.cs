@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
-using ObvoLix;
 using ObvoLix.Stubs;
 using Xunit;
 
@@ -77,8 +76,6 @@ namespace ObvoLix.Tests
             this.component.Fire(sink => sink.Connected("server", "alice", 1194));
             Assert.Empty(this.calls);
 
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
             this.component.Events.Connected += this.OnConnected;
             Assert.True(this.component.HoldsConnectionPoint);
             this.component.Fire(sink => sink.Connected("server", "bob", 443));
