@@ -35,13 +35,12 @@ namespace ObvoLix
         /// </summary>
         private void Init()
         {
-            IConnectionPoint ppCP = null;
-            // Identifier of the outgoing event interface. The container matches it exactly, so a
-            // changed byte makes the lookup find another connection point or none.
-            Guid iidEvent = new Guid(new byte[] { 0x8a, 0xe9, 7, 0x36, 0x16, 200, 0x6c, 0x48, 0xae, 0xc9, 0xa6, 0x4c, 0x8f, 0xde, 0xab, 0x6d });
+            IConnectionPoint ppCP;
+            // Identifier of the outgoing event interface, which the container matches exactly.
+            Guid iidEvent = typeof(_IwodVPNComEvents).GUID;
             // The interop signature passes the identifier by ref, which is why it sits in a local.
             this.m_ConnectionPointContainer.FindConnectionPoint(ref iidEvent, out ppCP);
-            this.m_ConnectionPoint = (IConnectionPoint) ppCP;
+            this.m_ConnectionPoint = ppCP;
             // A fresh list here means sinks from before a release are never mixed with new ones.
             this.m_aEventSinkHelpers = new ArrayList();
         }
