@@ -68,16 +68,13 @@ namespace ObvoLix
                     // Each handler gets its own sink and its own Advise, so three handlers on one
                     // event mean three advised sinks, each with its own cookie.
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
                     // Advise runs before the sink is listed. If it throws, the sink is never
-                    // added, so the list only holds sinks that have a cookie to Unadvise.
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    // The cookie is the only handle Unadvise accepts, so it is kept on the sink it
-                    // was issued for.
-                    helper.m_dwCookie = pdwCookie;
-                    // The field starts null on the new sink, so Combine leaves it holding exactly
-                    // value; removal later compares against this one handler.
-                    helper.m_StateChangeDelegate = (_IwodVPNComEvents_StateChangeEventHandler) Delegate.Combine(helper.m_StateChangeDelegate, value);
+                    // added, so the list only holds sinks that have a cookie to Unadvise. The
+                    // cookie is the only handle Unadvise accepts, so it is kept on the sink it was
+                    // issued for.
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    // The new sink holds only this handler; removal later compares against it.
+                    helper.m_StateChangeDelegate = value;
                     // Listed last, after Advise succeeded and the delegate is set.
                     this.m_aEventSinkHelpers.Add(helper);
                 }
@@ -164,10 +161,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_ConnectedDelegate = (_IwodVPNComEvents_ConnectedEventHandler) Delegate.Combine(helper.m_ConnectedDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_ConnectedDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -225,10 +220,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_DisconnectedDelegate = (_IwodVPNComEvents_DisconnectedEventHandler) Delegate.Combine(helper.m_DisconnectedDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_DisconnectedDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -285,10 +278,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_SearchDoneDelegate = (_IwodVPNComEvents_SearchDoneEventHandler) Delegate.Combine(helper.m_SearchDoneDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_SearchDoneDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -345,10 +336,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_ChannelStartDelegate = (_IwodVPNComEvents_ChannelStartEventHandler) Delegate.Combine(helper.m_ChannelStartDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_ChannelStartDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -405,10 +394,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_ChannelStopDelegate = (_IwodVPNComEvents_ChannelStopEventHandler) Delegate.Combine(helper.m_ChannelStopDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_ChannelStopDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -465,10 +452,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_UserConnectingDelegate = (_IwodVPNComEvents_UserConnectingEventHandler) Delegate.Combine(helper.m_UserConnectingDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_UserConnectingDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -525,10 +510,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_UserConnectedDelegate = (_IwodVPNComEvents_UserConnectedEventHandler) Delegate.Combine(helper.m_UserConnectedDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_UserConnectedDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -585,10 +568,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_UserDisconnectedDelegate = (_IwodVPNComEvents_UserDisconnectedEventHandler) Delegate.Combine(helper.m_UserDisconnectedDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_UserDisconnectedDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -645,10 +626,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_SocksConnectDelegate = (_IwodVPNComEvents_SocksConnectEventHandler) Delegate.Combine(helper.m_SocksConnectDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_SocksConnectDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -705,10 +684,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_SocksBindDelegate = (_IwodVPNComEvents_SocksBindEventHandler) Delegate.Combine(helper.m_SocksBindDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_SocksBindDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -765,10 +742,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_IncomingTextDelegate = (_IwodVPNComEvents_IncomingTextEventHandler) Delegate.Combine(helper.m_IncomingTextDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_IncomingTextDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -825,10 +800,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_IncomingDataDelegate = (_IwodVPNComEvents_IncomingDataEventHandler) Delegate.Combine(helper.m_IncomingDataDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_IncomingDataDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -885,10 +858,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_FindMTUDoneDelegate = (_IwodVPNComEvents_FindMTUDoneEventHandler) Delegate.Combine(helper.m_FindMTUDoneDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_FindMTUDoneDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -945,10 +916,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_RelayConnectedDelegate = (_IwodVPNComEvents_RelayConnectedEventHandler) Delegate.Combine(helper.m_RelayConnectedDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_RelayConnectedDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -1005,10 +974,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_RelayDisconnectedDelegate = (_IwodVPNComEvents_RelayDisconnectedEventHandler) Delegate.Combine(helper.m_RelayDisconnectedDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_RelayDisconnectedDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -1065,10 +1032,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_MediatorConnectedDelegate = (_IwodVPNComEvents_MediatorConnectedEventHandler) Delegate.Combine(helper.m_MediatorConnectedDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_MediatorConnectedDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -1124,10 +1089,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_MediatorDisconnectedDelegate = (_IwodVPNComEvents_MediatorDisconnectedEventHandler) Delegate.Combine(helper.m_MediatorDisconnectedDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_MediatorDisconnectedDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -1184,10 +1147,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_MediatorExchangeDataDelegate = (_IwodVPNComEvents_MediatorExchangeDataEventHandler) Delegate.Combine(helper.m_MediatorExchangeDataDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_MediatorExchangeDataDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -1244,10 +1205,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_UPnPMappingDelegate = (_IwodVPNComEvents_UPnPMappingEventHandler) Delegate.Combine(helper.m_UPnPMappingDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_UPnPMappingDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -1304,10 +1263,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_DownloadFileDelegate = (_IwodVPNComEvents_DownloadFileEventHandler) Delegate.Combine(helper.m_DownloadFileDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_DownloadFileDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -1364,10 +1321,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_UploadFileDelegate = (_IwodVPNComEvents_UploadFileEventHandler) Delegate.Combine(helper.m_UploadFileDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_UploadFileDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -1424,10 +1379,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_TransferProgressDelegate = (_IwodVPNComEvents_TransferProgressEventHandler) Delegate.Combine(helper.m_TransferProgressDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_TransferProgressDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -1484,10 +1437,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_DoneDelegate = (_IwodVPNComEvents_DoneEventHandler) Delegate.Combine(helper.m_DoneDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_DoneDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -1544,10 +1495,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_VPNRequestDelegate = (_IwodVPNComEvents_VPNRequestEventHandler) Delegate.Combine(helper.m_VPNRequestDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_VPNRequestDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -1604,10 +1553,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_TCPConnectedDelegate = (_IwodVPNComEvents_TCPConnectedEventHandler) Delegate.Combine(helper.m_TCPConnectedDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_TCPConnectedDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
@@ -1664,10 +1611,8 @@ namespace ObvoLix
                         this.Init();
                     }
                     _IwodVPNComEvents_SinkHelper helper = new _IwodVPNComEvents_SinkHelper();
-                    int pdwCookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                    helper.m_dwCookie = pdwCookie;
-                    helper.m_TCPDisconnectedDelegate = (_IwodVPNComEvents_TCPDisconnectedEventHandler) Delegate.Combine(helper.m_TCPDisconnectedDelegate, value);
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+                    helper.m_TCPDisconnectedDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
                 finally
