@@ -5,7 +5,7 @@ namespace ObvoLix
     /// <summary>
     /// The component's outgoing event interface. The component calls these methods on every sink
     /// advised on its connection point; the GUID is the identifier that Init asks the container
-    /// for, so the two must stay the same.
+    /// for.
     /// </summary>
     [Guid("3607E98A-C816-486C-AEC9-A64C8FDEAB6D")]
     public interface _IwodVPNComEvents
